@@ -51,7 +51,7 @@ namespace Newtonsoft.Json.Converters
                         DateTime dt = SqlDateTime.MinValue.Value;
                         // Text is parsed with the current culture, so the result varies by machine
                         // locale; a failed parse returns the SQL minimum date.
-                        return DateTime.TryParse(str, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.AssumeLocal, out dt) ? dt.ToLocalTime() : dt;
+                        return DateTime.TryParse(str, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.AssumeLocal, out dt) ? dt.ToLocalTime() : SqlDateTime.MinValue.Value;
                     }
                 }
             }

@@ -263,7 +263,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 				person_id = string.IsNullOrWhiteSpace(item.ProjectPersonnelOutId) ? item.IDNum : item.ProjectPersonnelOutId,
 				person_name = item.Name,
 				passed_time = item.Time.ToString("yyyy-MM-dd HH:mm:ss"),
-				direction = item.Status % 2 == 0 ? "in" : "out",
+				direction = item.Status % 2 == 0 ? "1" : "2",
 				Way = ((AttendWay)item.Verify).ConvertToAttendType()
 			});
 

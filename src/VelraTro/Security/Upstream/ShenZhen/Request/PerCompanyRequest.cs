@@ -14,7 +14,7 @@ namespace VelraTro.Security.Upstream.ShenZhen.Request
         /// Project_ID
         /// 在本平台备案的项目编号(由住房城乡建设主管部门的备案系统项目ID)
         /// </summary>
-        [JsonProperty(PropertyName = "Project_ID")]
+        [JsonProperty(PropertyName = "Project_ID", NullValueHandling = NullValueHandling.Include)]
         [JsonRequired]
         public string Project_ID { get; set; }
 
@@ -22,7 +22,7 @@ namespace VelraTro.Security.Upstream.ShenZhen.Request
         /// Company_Name
         /// 企业名称
         /// </summary>
-        [JsonProperty(PropertyName = "Company_Name")]
+        [JsonProperty(PropertyName = "Company_Name", NullValueHandling = NullValueHandling.Include)]
         [JsonRequired]
         public string Company_Name { get; set; }
 
@@ -44,7 +44,7 @@ namespace VelraTro.Security.Upstream.ShenZhen.Request
         /// Legal_Person
         /// 法人姓名
         /// </summary>
-        [JsonProperty(PropertyName = "Legal_Person")]
+        [JsonProperty(PropertyName = "Legal_Person", NullValueHandling = NullValueHandling.Include)]
         [JsonRequired]
         public string Legal_Person { get; set; }
 
@@ -52,7 +52,7 @@ namespace VelraTro.Security.Upstream.ShenZhen.Request
         /// SUID
         /// 统一社会信用代码
         /// </summary>
-        [JsonProperty(PropertyName = "SUID")]
+        [JsonProperty(PropertyName = "SUID", NullValueHandling = NullValueHandling.Include)]
         [JsonRequired]
         public string SUID { get; set; }
 
