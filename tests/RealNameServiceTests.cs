@@ -1,6 +1,8 @@
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Testing;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
@@ -30,6 +32,7 @@ namespace VelraTro.Security.Upstream.ShenZhen.Tests
 
 		readonly Platform _platform = new Platform();
 		readonly Publisher _publisher = new Publisher();
+		FakeLogCollector _logs;
 
 		T Service<T>()
 		{
@@ -37,8 +40,11 @@ namespace VelraTro.Security.Upstream.ShenZhen.Tests
 			builder.Services.AddSingleton<ICapPublisher>(_publisher);
 			builder.Services.AddShenZhenRealNameService();
 			builder.Services.AddHttpClient(RealNameService.ProviderName).ConfigurePrimaryHttpMessageHandler(() => _platform);
+			builder.Logging.AddFakeLogging();
 			StringExtensions.ImageBaseUri = new Uri("http://files.test/");
-			return builder.Build().Services.GetRequiredService<T>();
+			var services = builder.Build().Services;
+			_logs = services.GetFakeLogCollector();
+			return services.GetRequiredService<T>();
 		}
 
 		static ProjectCorp Corp(string name) => new ProjectCorp { CorpName = name, LegalRepresentative = "法人", CorpCode = "SUID-" + name };
@@ -78,7 +84,8 @@ namespace VelraTro.Security.Upstream.ShenZhen.Tests
 		[Fact]
 		public async Task PushPersonnelAsync_registers_an_entering_worker_with_photos_and_job_name()
 		{
-			Assert.True(await Service<IRealNameService>().PushPersonnelAsync(new[] { Worker(1) }, Auth));
+			var service = Service<IRealNameService>();
+			Assert.True(await service.PushPersonnelAsync(new[] { Worker(1) }, Auth));
 
 			Assert.Equal(new[] { "/CWRService/DictListEmpCategory", "/CWRService/DictListJobTypeName", "/CWRService/DictListJobName", "/face.jpg", "/front.jpg", "/back.jpg", "/CWRService/RegisterEmployee" }, Paths());
 			var body = JObject.Parse(_platform.Sent.Last().Body);
@@ -88,6 +95,18 @@ namespace VelraTro.Security.Upstream.ShenZhen.Tests
 			Assert.Equal(Base64("/front.jpg"), (string)body["id_photo"]);
 			Assert.Equal(Base64("/back.jpg"), (string)body["idphoto_scan2"]);
 			Assert.True((bool)Assert.Single(_publisher.Published)["IsSuccessful"]);
+
+			// A worker without a position name takes the first job name.
+			var worker = Worker(1);
+			worker.PositionName = null;
+			Assert.True(await service.PushPersonnelAsync(new[] { worker }, Auth));
+			Assert.Equal("J1", (string)JObject.Parse(_platform.Sent.Last().Body)["job_name"]);
+
+			// A rejected worker is logged without the ID number, photos or signature.
+			_platform.Reply = name => "{\"code\":\"E1\",\"message\":\"rejected\"}";
+			Assert.False(await service.PushPersonnelAsync(new[] { Worker(1) }, Auth));
+			var signature = QueryHelpers.ParseQuery(_platform.Sent.Last().Request.RequestUri.Query)["signature"].ToString();
+			Assert.DoesNotContain(_logs.GetSnapshot(), log => log.Message.Contains("ID-1") || log.Message.Contains(Base64("/face.jpg")) || log.Message.Contains(signature));
 		}
 
 		[Fact]

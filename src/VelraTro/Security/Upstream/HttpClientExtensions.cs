@@ -37,7 +37,7 @@ namespace VelraTro.Security.Upstream
 				if (ensureSuccessStatusCode) { response.EnsureSuccessStatusCode(); }
 
 				var text = await response.Content.ReadAsStringAsync();
-				request.Logger?.LogInformation($"{uri} {(int)response.StatusCode}->{text}");
+				request.Logger?.LogInformation($"{post.Path} {(int)response.StatusCode}->{text}");
 				return JsonConvert.DeserializeObject<T>(text, settings);
 			}
 		}

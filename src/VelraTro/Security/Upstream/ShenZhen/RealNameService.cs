@@ -42,7 +42,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 			{
 				if (_jsonSettings == null)
 				{
-					_jsonSettings = new JsonSerializerSettings
+					var settings = new JsonSerializerSettings
 					{
 						Formatting = Formatting.None,
 						TypeNameHandling = TypeNameHandling.None,
@@ -52,7 +52,8 @@ namespace VelraTro.Security.Upstream.ShenZhen
 						NullValueHandling = NullValueHandling.Ignore
 					};
 
-					_jsonSettings.Converters.Add(new JsonDateTimeConverter());
+					settings.Converters.Add(new JsonDateTimeConverter());
+					_jsonSettings = settings;
 				}
 
 				return _jsonSettings;
@@ -187,7 +188,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 						emp_dept = null,
 						job_typename = item.IdentityType == (int)PersonnelIdentityType.管理人员 ? "1" : "3",
 						cwr_iskeypsn = (item.IdentityType == (int)PersonnelIdentityType.关键人员 ? "1" : "0"),
-						job_name = jobNameDataDictionary?.Find(p => p.Name == item.PositionName || p.Name.Contains(item.PositionName))?.Id ?? jobNameDataDictionary?.FirstOrDefault()?.Id,
+						job_name = jobNameDataDictionary?.Find(p => p.Name == item.PositionName || (item.PositionName != null && p.Name.Contains(item.PositionName)))?.Id ?? jobNameDataDictionary?.FirstOrDefault()?.Id,
 						contract_status = item.Constract.HasVal() ? "1" : "0",    //是否签合同  1：是  0：否
 						id_agency = item.IDCard.Authority,
 						id_validdate = item.IDCard.DurationOfValidity,
@@ -317,10 +318,10 @@ namespace VelraTro.Security.Upstream.ShenZhen
 				{
 					try
 					{
-						// The status code is not checked, so an error page body is encoded the
-						// same way as an image.
+						// An error status throws rather than encoding the error page as an image.
 						using (var res = await client.SendAsync(req))
 						{
+							res.EnsureSuccessStatusCode();
 							var bytes = await res.Content.ReadAsByteArrayAsync();
 							result = Convert.ToBase64String(bytes);
 						}
@@ -399,12 +400,12 @@ namespace VelraTro.Security.Upstream.ShenZhen
 					ResultData = responseResult.ResultData
 				};
 
-				// Only failures log the full request, which includes the signature and any Base64
-				// photos.
+				// Only failures log the request, by its version and timestamp alone: the body holds
+				// ID and bank card numbers and Base64 photos.
 				if (result.IsSuccessful) { return result; }
 
 				_logger.LogError(typeof(TReques).FullName + " 请求失败->" + result.Message);
-				_logger.LogError($"请求实例->{JsonConvert.SerializeObject(request, JsonSettings)}");
+				_logger.LogError($"请求实例->api_version {request.Version} timestamp {request.Timestamp}");
 			}
 			catch (Exception ex)
 			{
