@@ -21,7 +21,7 @@ namespace VelraTro.Security.Upstream
 		/// text into T (null for an empty reply). An error status throws only when
 		/// ensureSuccessStatusCode is set.
 		/// </summary>
-		public static async Task<T> ExecuteAsyc<T>(this HttpClient client, RequestBase request, JsonSerializerSettings settings, bool ensureSuccessStatusCode)
+		public static async Task<T> ExecuteAsync<T>(this HttpClient client, RequestBase request, JsonSerializerSettings settings, bool ensureSuccessStatusCode)
 		{
 			var post = request.GetType().GetCustomAttribute<PostRequestAttribute>();
 			var query = string.Join("&", from p in request.GetType().GetProperties()

@@ -20,7 +20,7 @@ using System.Threading.Tasks;
 namespace VelraTro.Security.Upstream.ShenZhen
 {
 	[Description("深圳市建筑业实名制和分账制管理平台")]
-	[Provider("ShenZhen")]
+	[Provider(ProviderName)]
 	public class RealNameService : BaseRealNameService
 	{
 		#region 字段
@@ -95,7 +95,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 					// push with false.
 					foreach (var corp in projectRequest.Corps)
 					{
-						var corpResult = await RequestServerCommon2<PerCompanyRequest, object>(new PerCompanyRequest
+						var corpResult = await RequestServerCommon<PerCompanyRequest, object>(new PerCompanyRequest
 						{
 							Project_ID = newAuth.OrgOutId,
 							Company_Name = corp.CorpName,
@@ -165,7 +165,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 
 					workerLeaveOfficeRequest.userLeaveProject_list.Add(new UserLeaveProject { id_code = item.IDCard.IDNum });
 
-					var result = await RequestServerCommon2<WorkerLeaveOfficeRequest, object>(workerLeaveOfficeRequest, newAuth);
+					var result = await RequestServerCommon<WorkerLeaveOfficeRequest, object>(workerLeaveOfficeRequest, newAuth);
 					await SyncWriteResult(result, item);
 					if (!result.IsSuccessful) { return await Task.FromResult(false); }
 				}
@@ -229,7 +229,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 						}
 					}
 
-					var result = await RequestServerCommon2<PerWorkerRequest, object>(workersRequest, newAuth);
+					var result = await RequestServerCommon<PerWorkerRequest, object>(workersRequest, newAuth);
 					await SyncWriteResult(result, item);
 					if (!result.IsSuccessful) { return await Task.FromResult(false); }
 				}
@@ -268,7 +268,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 				Way = ((AttendWay)item.Verify).ConvertToAttendType()
 			});
 
-			var result = await RequestServerCommon2<PerAttendInfoRequest, object>(perAttendInfoRequest, newAuth);
+			var result = await RequestServerCommon<PerAttendInfoRequest, object>(perAttendInfoRequest, newAuth);
 			await SyncWriteResult(result, item);
 
 			return result.IsSuccessful;
@@ -343,44 +343,44 @@ namespace VelraTro.Security.Upstream.ShenZhen
 				// Types 1 to 4 map to employee, job type, job name and company type dictionaries;
 				// any other value returns null.
 				case 1:
-					var requestTask = RequestServerCommon2<EmpDataDictionaryRequest, DictList>(new EmpDataDictionaryRequest { HasBody = false }, auth);
+					var requestTask = RequestServerCommon<EmpDataDictionaryRequest, DictList>(new EmpDataDictionaryRequest { HasBody = false }, auth);
 					return requestTask.Result?.ResultData?.Data;
 				case 2:
-					var requestTask2 = RequestServerCommon2<JobTypeDataDictionaryRequest, DictList>(new JobTypeDataDictionaryRequest { HasBody = false }, auth);
+					var requestTask2 = RequestServerCommon<JobTypeDataDictionaryRequest, DictList>(new JobTypeDataDictionaryRequest { HasBody = false }, auth);
 					return requestTask2.Result?.ResultData?.Data;
 				case 3:
-					var requestTask3 = RequestServerCommon2<JobNameDataDictionaryRequest, DictList>(new JobNameDataDictionaryRequest { HasBody = false }, auth);
+					var requestTask3 = RequestServerCommon<JobNameDataDictionaryRequest, DictList>(new JobNameDataDictionaryRequest { HasBody = false }, auth);
 					return requestTask3.Result?.ResultData?.Data;
 				case 4:
-					var requestTask4 = RequestServerCommon2<CompanyTypeDataDictionaryRequest, DictList>(new CompanyTypeDataDictionaryRequest { HasBody = false }, auth);
+					var requestTask4 = RequestServerCommon<CompanyTypeDataDictionaryRequest, DictList>(new CompanyTypeDataDictionaryRequest { HasBody = false }, auth);
 					return requestTask4.Result?.ResultData?.Data;
 				default:
 					return null;
 			}
 		}
 
-		private async Task<UpstreamResultMessage<TResultData>> RequestServerCommon2<TReques, TResultData>(TReques request, AuthInfo auth)
-			where TReques : BaseRequest
+		private async Task<UpstreamResultMessage<TResultData>> RequestServerCommon<TRequest, TResultData>(TRequest request, AuthInfo auth)
+			where TRequest : BaseRequest
 		{
-			var resultMessage = await RequestServer<TReques, TResultData>(request, auth);
+			var resultMessage = await RequestServer<TRequest, TResultData>(request, auth);
 			return resultMessage;
 		}
 
 		/// <summary>
 		/// 请求服务器通用
 		/// </summary>
-		/// <typeparam name="TReques"></typeparam>
+		/// <typeparam name="TRequest"></typeparam>
 		/// <typeparam name="TResultData"></typeparam>
 		/// <param name="request"></param>
 		/// <returns></returns>
-		private async Task<UpstreamResultMessage<TResultData>> RequestServer<TReques, TResultData>(TReques request, AuthInfo auth)
-			where TReques : BaseRequest
+		private async Task<UpstreamResultMessage<TResultData>> RequestServer<TRequest, TResultData>(TRequest request, AuthInfo auth)
+			where TRequest : BaseRequest
 		{
 			UpstreamResultMessage<TResultData> result = null;
 
 			try
 			{
-				var responseResult = await RequestServerAsync<TReques, TResultData>(request, auth);
+				var responseResult = await RequestServerAsync<TRequest, TResultData>(request, auth);
 
 				_logger.LogInformation($"深圳市建筑业实名制和分账制管理平台->{JsonConvert.SerializeObject(responseResult, JsonSettings)}");
 
@@ -390,7 +390,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 				{
 					Code = "00001",
 					IsSuccessful = false,
-					Message = typeof(TReques).FullName + " 请求失败"
+					Message = typeof(TRequest).FullName + " 请求失败"
 				} : new UpstreamResultMessage<TResultData>
 				{
 					Code = responseResult.Code == "00" ? "200" : responseResult.Code,
@@ -404,7 +404,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 				// ID and bank card numbers and Base64 photos.
 				if (result.IsSuccessful) { return result; }
 
-				_logger.LogError(typeof(TReques).FullName + " 请求失败->" + result.Message);
+				_logger.LogError(typeof(TRequest).FullName + " 请求失败->" + result.Message);
 				_logger.LogError($"请求实例->api_version {request.Version} timestamp {request.Timestamp}");
 			}
 			catch (Exception ex)
@@ -428,12 +428,12 @@ namespace VelraTro.Security.Upstream.ShenZhen
 		/// <summary>
 		/// 请求服务器
 		/// </summary>
-		/// <typeparam name="TReques"></typeparam>
+		/// <typeparam name="TRequest"></typeparam>
 		/// <typeparam name="TResultData"></typeparam>
 		/// <param name="request"></param>
 		/// <returns></returns>
-		private async Task<ResponseResult<TResultData>> RequestServerAsync<TReques, TResultData>(TReques request, AuthInfo auth)
-			where TReques : BaseRequest
+		private async Task<ResponseResult<TResultData>> RequestServerAsync<TRequest, TResultData>(TRequest request, AuthInfo auth)
+			where TRequest : BaseRequest
 		{
 			ResponseResult<TResultData> result = null;
 
@@ -465,7 +465,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 
 				request.Logger = _logger;
 				request.Service = _service;
-				result = await client.ExecuteAsyc<ResponseResult<TResultData>>(request, JsonSettings, false);
+				result = await client.ExecuteAsync<ResponseResult<TResultData>>(request, JsonSettings, false);
 			}
 
 			return result;
