@@ -199,33 +199,32 @@ namespace VelraTro.Security.Upstream.ShenZhen
 						Version = "1.1"
 					};
 
-					var filePathString = "";
 					if (!string.IsNullOrWhiteSpace(workersRequest.facephoto))
 					{
 						// The URL is replaced by the downloaded bytes in Base64. A failed download
 						// throws here, before the request is signed.
-						workersRequest.facephoto = filePathString + GetFileBase64StringByUrl(workersRequest.facephoto).Result;
+						workersRequest.facephoto = GetFileBase64StringByUrl(workersRequest.facephoto).Result;
 					}
 
 					// Photograph may hold several URLs separated by ',' or ';'. The first is the
 					// front scan and also id_photo. The last is the back scan. With a single URL
 					// the front is reused for both.
-					var idCarPhoto = item.IDCard.Photograph?.Split(new char[] { ',', ';' })?.Where(p => !string.IsNullOrWhiteSpace(p))?.ToArray();
+					var idCardPhotos = item.IDCard.Photograph?.Split(new char[] { ',', ';' })?.Where(p => !string.IsNullOrWhiteSpace(p))?.ToArray();
 
-					if (idCarPhoto != null)
+					if (idCardPhotos != null)
 					{
-						if (idCarPhoto.Any())
+						if (idCardPhotos.Any())
 						{
-							workersRequest.idphoto_scan = filePathString + GetFileBase64StringByUrl(idCarPhoto.First()).Result;
+							workersRequest.idphoto_scan = GetFileBase64StringByUrl(idCardPhotos.First()).Result;
 							workersRequest.id_photo = workersRequest.idphoto_scan;
 						}
-						if (idCarPhoto.Count() == 1)
+						if (idCardPhotos.Count() == 1)
 						{
 							workersRequest.idphoto_scan2 = workersRequest.idphoto_scan;
 						}
-						if (idCarPhoto.Count() > 1)
+						if (idCardPhotos.Count() > 1)
 						{
-							workersRequest.idphoto_scan2 = filePathString + GetFileBase64StringByUrl(idCarPhoto.Last()).Result;
+							workersRequest.idphoto_scan2 = GetFileBase64StringByUrl(idCardPhotos.Last()).Result;
 						}
 					}
 
@@ -290,13 +289,13 @@ namespace VelraTro.Security.Upstream.ShenZhen
 				// OrgOutId packs four colon-separated parts: appkey, appsecret, signature,
 				// projectId. Any other count leaves the key, secret, signature and project id
 				// null, and only EndPoint is carried over. None of the parts may contain a colon.
-				var temp = auth.OrgOutId.Split(':');
-				if (temp != null && temp.Length == 4)
+				var parts = auth.OrgOutId.Split(':');
+				if (parts != null && parts.Length == 4)
 				{
-					newAuth.AppKey = temp[0];
-					newAuth.AppSecret = temp[1];
-					newAuth.Signature = temp[2];
-					newAuth.OrgOutId = temp[3];
+					newAuth.AppKey = parts[0];
+					newAuth.AppSecret = parts[1];
+					newAuth.Signature = parts[2];
+					newAuth.OrgOutId = parts[3];
 				}
 			}
 
@@ -343,17 +342,13 @@ namespace VelraTro.Security.Upstream.ShenZhen
 				// Types 1 to 4 map to employee, job type, job name and company type dictionaries;
 				// any other value returns null.
 				case 1:
-					var requestTask = RequestServerCommon<EmpDataDictionaryRequest, DictList>(new EmpDataDictionaryRequest { HasBody = false }, auth);
-					return requestTask.Result?.ResultData?.Data;
+					return RequestServerCommon<EmpDataDictionaryRequest, DictList>(new EmpDataDictionaryRequest { HasBody = false }, auth).Result?.ResultData?.Data;
 				case 2:
-					var requestTask2 = RequestServerCommon<JobTypeDataDictionaryRequest, DictList>(new JobTypeDataDictionaryRequest { HasBody = false }, auth);
-					return requestTask2.Result?.ResultData?.Data;
+					return RequestServerCommon<JobTypeDataDictionaryRequest, DictList>(new JobTypeDataDictionaryRequest { HasBody = false }, auth).Result?.ResultData?.Data;
 				case 3:
-					var requestTask3 = RequestServerCommon<JobNameDataDictionaryRequest, DictList>(new JobNameDataDictionaryRequest { HasBody = false }, auth);
-					return requestTask3.Result?.ResultData?.Data;
+					return RequestServerCommon<JobNameDataDictionaryRequest, DictList>(new JobNameDataDictionaryRequest { HasBody = false }, auth).Result?.ResultData?.Data;
 				case 4:
-					var requestTask4 = RequestServerCommon<CompanyTypeDataDictionaryRequest, DictList>(new CompanyTypeDataDictionaryRequest { HasBody = false }, auth);
-					return requestTask4.Result?.ResultData?.Data;
+					return RequestServerCommon<CompanyTypeDataDictionaryRequest, DictList>(new CompanyTypeDataDictionaryRequest { HasBody = false }, auth).Result?.ResultData?.Data;
 				default:
 					return null;
 			}
@@ -362,8 +357,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 		private async Task<UpstreamResultMessage<TResultData>> RequestServerCommon<TRequest, TResultData>(TRequest request, AuthInfo auth)
 			where TRequest : BaseRequest
 		{
-			var resultMessage = await RequestServer<TRequest, TResultData>(request, auth);
-			return resultMessage;
+			return await RequestServer<TRequest, TResultData>(request, auth);
 		}
 
 		/// <summary>
@@ -451,7 +445,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 				// must be exactly what is sent, so it is serialized with the same JsonSettings;
 				// requests without a body sign the literal "{}". Changing the order, the settings
 				// or the version string changes the signature.
-				var temp = auth.AppSecret
+				var signText = auth.AppSecret
 				+ "api_key" + request.ApiKey
 				+ "api_version" + request.Version
 				+ "body" + (request.HasBody ? JsonConvert.SerializeObject(request, JsonSettings) : "{}")
@@ -461,7 +455,7 @@ namespace VelraTro.Security.Upstream.ShenZhen
 
 				// The MD5 hex digest is upper-cased before sending; the same string in lower case
 				// is a different signature.
-				request.Signature = temp.MD5_32().ToUpper();
+				request.Signature = signText.MD5_32().ToUpper();
 
 				request.Logger = _logger;
 				request.Service = _service;
