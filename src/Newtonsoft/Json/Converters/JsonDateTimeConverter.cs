@@ -13,7 +13,7 @@ namespace Newtonsoft.Json.Converters
     /// </summary>
     internal class JsonDateTimeConverter : DateTimeConverterBase
     {
-        private const string REGEX_NUMBERIC = @"^[+-]?[0-9]+$";
+        private const string REGEX_NUMERIC = @"^[+-]?[0-9]+$";
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
@@ -23,39 +23,35 @@ namespace Newtonsoft.Json.Converters
             // branches.
             if (reader.TokenType == JsonToken.Date) return ((DateTime)reader.Value).ToLocalTime();
 
-            try
+            if (reader.TokenType == JsonToken.Integer)
             {
-                if (reader.TokenType == JsonToken.Integer)
-                {
-                    // Casting to long is valid because the reader boxes JSON integers as Int64.
-                    var ticks = reader.Value != null ? (long)reader.Value : 0;
-                    return ToDateTime(ticks);
-                }
-                else if (reader.TokenType == JsonToken.String)
-                {
-                    string str = reader.Value.ToString();
-                    // A blank string gives the SQL minimum date instead of DateTime.MinValue, so
-                    // the value still fits a SQL datetime column.
-                    if (string.IsNullOrWhiteSpace(str))
-                        return SqlDateTime.MinValue.Value;
+                // Casting to long is valid because the reader boxes JSON integers as Int64.
+                var unixTime = reader.Value != null ? (long)reader.Value : 0;
+                return ToDateTime(unixTime);
+            }
+            else if (reader.TokenType == JsonToken.String)
+            {
+                string str = reader.Value.ToString();
+                // A blank string gives the SQL minimum date instead of DateTime.MinValue, so
+                // the value still fits a SQL datetime column.
+                if (string.IsNullOrWhiteSpace(str))
+                    return SqlDateTime.MinValue.Value;
 
-                    // Numeric strings such as "1452309595" are read as Unix time, not as date
-                    // text.
-                    if (IsNumeric(str))
-                    {
-                        long ticks = Convert.ToInt64(str);
-                        return ToDateTime(ticks);
-                    }
-                    else
-                    {
-                        DateTime dt = SqlDateTime.MinValue.Value;
-                        // Text is parsed with the current culture, so the result varies by machine
-                        // locale; a failed parse returns the SQL minimum date.
-                        return DateTime.TryParse(str, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.AssumeLocal, out dt) ? dt.ToLocalTime() : SqlDateTime.MinValue.Value;
-                    }
+                // Numeric strings such as "1452309595" are read as Unix time, not as date
+                // text.
+                if (IsNumeric(str))
+                {
+                    long unixTime = Convert.ToInt64(str);
+                    return ToDateTime(unixTime);
+                }
+                else
+                {
+                    DateTime dt = SqlDateTime.MinValue.Value;
+                    // Text is parsed with the current culture, so the result varies by machine
+                    // locale; a failed parse returns the SQL minimum date.
+                    return DateTime.TryParse(str, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.AssumeLocal, out dt) ? dt.ToLocalTime() : SqlDateTime.MinValue.Value;
                 }
             }
-            finally { }
 
             // Other token types, such as booleans or floats, fall through to the SQL minimum date.
             return SqlDateTime.MinValue.Value;
@@ -86,17 +82,17 @@ namespace Newtonsoft.Json.Converters
             writer.WriteValue(txt);
         }
 
-        private bool IsNumeric(string helper)
+        private bool IsNumeric(string value)
         {
-            return (new Regex(REGEX_NUMBERIC)).IsMatch(helper);
+            return (new Regex(REGEX_NUMERIC)).IsMatch(value);
         }
 
-        private DateTime ToDateTime(long ticks)
+        private DateTime ToDateTime(long unixTime)
         {
             // Values of 10 digits or fewer are taken as seconds and longer ones as milliseconds:
             // 1452309595 is seconds, 1452309595000 is milliseconds. A minus sign counts as a digit
             // here.
-            var dt = ticks.ToString().Length <= 10 ? DateTimeOffset.FromUnixTimeSeconds(ticks) : DateTimeOffset.FromUnixTimeMilliseconds(ticks);
+            var dt = unixTime.ToString().Length <= 10 ? DateTimeOffset.FromUnixTimeSeconds(unixTime) : DateTimeOffset.FromUnixTimeMilliseconds(unixTime);
             return dt.ToLocalTime().DateTime;
         }
     }
