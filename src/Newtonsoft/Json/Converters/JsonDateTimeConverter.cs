@@ -46,7 +46,7 @@ namespace Newtonsoft.Json.Converters
                 }
                 else
                 {
-                    DateTime dt = SqlDateTime.MinValue.Value;
+                    DateTime dt;
                     // Text is parsed with the current culture, so the result varies by machine
                     // locale; a failed parse returns the SQL minimum date.
                     return DateTime.TryParse(str, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.AssumeLocal, out dt) ? dt.ToLocalTime() : SqlDateTime.MinValue.Value;
